@@ -9,7 +9,7 @@ namespace Elremex.DataAccess.EnterpriseLibrary.Data
   using DataAccess.Collections;
   using DataAccess.Data;
   using Microsoft.Practices.EnterpriseLibrary.Data;
-  using Resources;
+  using Elremex.Resources;
 
   /// <summary>
   /// Provides the base abstract class for all data mappers.
@@ -32,13 +32,13 @@ namespace Elremex.DataAccess.EnterpriseLibrary.Data
     /// The <see cref="Database"/> to which commands will be issued. Cannot be <c>null</c>.
     /// </param>
     /// <param name="instanceCreator">
-    /// A <see cref="DomainEntityCreator<TDomainEntity>"/> delegate used to create new 
+    /// A <see cref="DomainEntityCreateHandler<TDomainEntity>"/> delegate used to create new 
     /// instances of the <see cref="DataMapper<TDomainEntity, TPrimaryKey, TDataTransferObject>"/>. Cannot be null.
     /// </param>
     /// <param name="cacheManager">
     /// The <see cref="ICachingManager"/> used by the <see cref="DataMapper<TDomainEntity, TPrimaryKey, TDataTransferObject>"/>. When null, caching is disabled.
     /// </param>
-    protected DataMapper(Database database, DomainEntityCreator<TDomainEntity> instanceCreator, ICacheManager cacheManager)
+    protected DataMapper(Database database, DomainEntityCreateHandler<TDomainEntity> instanceCreator, ICacheManager cacheManager)
       : base(instanceCreator, cacheManager)
     {
       _Database = database;
@@ -318,7 +318,7 @@ namespace Elremex.DataAccess.EnterpriseLibrary.Data
             {
               if (cmd.Transaction == null)
               {
-                cmd.Transaction = trans;
+                cmd.Transaction = (DbTransaction)trans;
               }
             }
           }
@@ -421,7 +421,7 @@ namespace Elremex.DataAccess.EnterpriseLibrary.Data
             {
               if (cmd.Transaction == null)
               {
-                cmd.Transaction = trans;
+                cmd.Transaction = (DbTransaction)trans;
               }
             }
           }
