@@ -21,7 +21,8 @@ namespace Elremex.DataActivities.UI.Forms
         private CancelEventHandler          _ValidatingEvent;
 		/// <summary>
 		/// Set once the handlers are detached, so a second call does nothing. The two calls come
-		/// from OnTerminated and from the control's Disposed event.
+		/// from OnTerminated and from the control's Disposed event. Ask clears it, since it attaches
+		/// the handlers again.
 		/// </summary>
 		private bool				        _IsReleased;
         private Control                     _Control;
@@ -48,6 +49,9 @@ namespace Elremex.DataActivities.UI.Forms
 
             //  Obtiene el controlador de respuesta
             answerController 		= new AnswerController();
+
+            //  Los manejadores que se asignan ahora se liberan al terminar
+            _IsReleased             = false;
 
             //  Obtiene el control de cancelacion
             Control cancelControl =  answerController.GetCancelControl(_Control);

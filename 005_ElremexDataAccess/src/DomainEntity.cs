@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using System.Collections.Generic;
 using Elremex.DataAccess.Collections;
 using Elremex.DataRules;
 
@@ -10,7 +9,7 @@ namespace Elremex.DataAccess
     /// Base of the domain entities: holds the entity's data, key and state flags, checks its rules,
     /// and hands persistence on to the data mapper that DataMappers holds for its type.
     /// </summary>
-    public abstract class DomainEntity<TPrimaryKey, TDataTransferObject> : IDomainEntity, IValidatable
+    public abstract class DomainEntity<TPrimaryKey, TDataTransferObject> : Validatable, IDomainEntity
         where TPrimaryKey : IPrimaryKey, new()
         where TDataTransferObject : class, IDataTransferObject, new()
     {
@@ -46,7 +45,7 @@ namespace Elremex.DataAccess
 
         #endregion Nested Types 
 
-        #region Fields (9) 
+        #region Fields (8) 
 
         private TDataTransferObject _Data = new TDataTransferObject();
         private TPrimaryKey _Id = PrimaryKey.CreateTemporary<TPrimaryKey>();
@@ -56,11 +55,10 @@ namespace Elremex.DataAccess
         private IDictionary _Childs = new Hashtable();
         private IDomainEntity _Parent;
         private DataMapperCollection _DataMappers;
-        private List<IRule> _Rules = new List<IRule>();
 
         #endregion Fields 
 
-        #region Events (8) 
+        #region Events (7) 
 
         public event EventHandler Refreshing;
         public event EventHandler Refreshed;
@@ -69,11 +67,10 @@ namespace Elremex.DataAccess
         public event EventHandler<PersistenceEventArgs> Deleted;
         public event EventHandler<PersistenceEventArgs> Saving;
         public event EventHandler<PersistenceEventArgs> Saved;
-        public event EventHandler<ValidationEventArgs> Validating;
 
         #endregion Events 
 
-        #region Properties (10) 
+        #region Properties (9) 
 
         /// <summary>
         /// A new entity holds a temporary key until SetId gives it its own.
@@ -115,11 +112,6 @@ namespace Elremex.DataAccess
             set { _DataMappers = value; }
         }
 
-        public IList<IRule> Rules
-        {
-            get { return _Rules; }
-        }
-
         /// <summary>
         /// The entity's data; a subclass's property setters write here and call SetModified.
         /// </summary>
@@ -138,7 +130,7 @@ namespace Elremex.DataAccess
 
         #endregion Properties 
 
-        #region Methods (26) 
+        #region Methods (21) 
 
         // State Methods (5) 
 
@@ -283,47 +275,6 @@ namespace Elremex.DataAccess
             if (Saved != null)
             {
                 Saved(this, e);
-            }
-        }
-
-        // IValidatable Methods (4) 
-
-        public bool Validate()
-        {
-            return GetBrokenRules().Count == 0;
-        }
-
-        public bool Validate(string propertyName)
-        {
-            return GetBrokenRules(propertyName).Count == 0;
-        }
-
-        /// <summary>
-        /// The whole entity is checked against every rule but those that are checked only with
-        /// their property.
-        /// </summary>
-        public IList<IRule> GetBrokenRules()
-        {
-            OnValidating(new ValidationEventArgs(null));
-
-            return _Rules.FindAll(rule => rule.ValidationMode != RuleValidationMode.PropertySpecific && !rule.Validate(this));
-        }
-
-        /// <summary>
-        /// A property is checked against its own rules and those that are always checked.
-        /// </summary>
-        public IList<IRule> GetBrokenRules(string propertyName)
-        {
-            OnValidating(new ValidationEventArgs(propertyName));
-
-            return _Rules.FindAll(rule => (rule.ValidationMode == RuleValidationMode.Always || rule.PropertyName == propertyName) && !rule.Validate(this));
-        }
-
-        protected virtual void OnValidating(ValidationEventArgs e)
-        {
-            if (Validating != null)
-            {
-                Validating(this, e);
             }
         }
 
