@@ -41,11 +41,11 @@ namespace Elremex.DataActivities.UI.Web
                 HttpContext.Current.Response.Redirect(_Path);
             }
 
-            if (_Control == null)
+            if (_Control == null || _Control.Page != HttpContext.Current.Handler)
             {
-                // Only the path-and-ID constructor leaves the control unset. It is then searched
-                // for in the page that handles this request, and stays null if no control has that
-                // ID.
+                // The path-and-ID constructor leaves the control unset, and a control kept from an
+                // earlier request belongs to that request's page. It is then searched for in the
+                // page that handles this request, and stays null if no control has that ID.
                 _Control = FindControlRecursive(
                     (Control)(object)HttpContext.Current.Handler, _ControlId);
             }

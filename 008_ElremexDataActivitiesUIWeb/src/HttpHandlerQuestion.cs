@@ -32,10 +32,10 @@ namespace Elremex.DataActivities.UI.Web
                 HttpContext.Current.Response.Redirect(_Path);
             }
 
-            if (_Handler == null)
+            if (_Handler != HttpContext.Current.Handler)
             {
-                // Without an explicit handler, the handler of the request on the target path is
-                // used.
+                // The handler of the request on the target path is used: a handler kept from an
+                // earlier request would answer with that request's values.
                 _Handler = HttpContext.Current.Handler;
             }
 

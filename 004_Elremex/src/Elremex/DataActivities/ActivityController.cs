@@ -90,8 +90,9 @@ namespace Elremex.DataActivities
         }
 
         /// <summary>
-        /// Next and End answer the current question first; Previous and Cancel leave it
-        /// unanswered. Every result but Pending terminates it.
+        /// Next and End answer the current question first, and an answer that breaks its state's
+        /// rules keeps it asked; Previous and Cancel leave it unanswered. Every other result
+        /// terminates it.
         /// </summary>
         public void Execute(ActivityStateResult result)
         {
@@ -105,6 +106,11 @@ namespace Elremex.DataActivities
             if (result == ActivityStateResult.Next || result == ActivityStateResult.End)
             {
                 CurrentState.Answer = question.Answer(this, CurrentState.Data);
+
+                if (!CurrentState.Validate())
+                {
+                    return;
+                }
             }
             question.Terminate(this);
 

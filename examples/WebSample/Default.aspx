@@ -1,0 +1,2 @@
+<%@ Page Language="C#" Inherits="WebSample.StartPage" %>
+<html><body>Starting…</body></html>

@@ -1,0 +1,9 @@
+<%@ Page Language="C#" Inherits="WebSample.QuestionPage" %>
+<%@ Register TagPrefix="sample" Namespace="WebSample" Assembly="WebSample" %>
+<html><body><form runat="server">
+  <p>Name: <sample:AnswerTextBox ID="NameBox" runat="server" /></p>
+  <asp:Button ID="PreviousButton" Text="Previous" runat="server" />
+  <asp:Button ID="NextButton" Text="Next" runat="server" />
+  <asp:Button ID="EndButton" Text="End" runat="server" />
+  <asp:Button ID="CancelButton" Text="Cancel" runat="server" />
+</form></body></html>
