@@ -28,10 +28,10 @@ namespace Elremex.Sdml
                     _AddRelation(relations, link.Source, link);
                 }
                 // Links where this entity is the source are added only when their Form is not
-                // None, keyed by their target.
+                // the first one, UniDirectional, keyed by their target.
                 foreach (Association link in Association.GetLinksToTargets(this))
                 {
-                    if (link.Form != RelationForm.None) _AddRelation(relations, link.Target, link);
+                    if (link.Form != AssociationForm.UniDirectional) _AddRelation(relations, link.Target, link);
                 }
                 // For each multiple association this entity takes part in, every other participant
                 // type is keyed to the whole collection of role links of that association. One
@@ -656,7 +656,7 @@ namespace Elremex.Sdml
 			if (null != (attribute = sourceElement as global::Elremex.Sdml.EntityAttribute))
 			{
 				global::Microsoft.VisualStudio.Modeling.ElementLink[] links;
-				links = global::Elremex.Sdml.EntityHasAttributes.GetLinks(this, attribute);
+				links = global::System.Linq.Enumerable.ToArray<global::Microsoft.VisualStudio.Modeling.ElementLink>(global::Elremex.Sdml.EntityHasAttributes.GetLinks(this, attribute));
 				// All embedding links between this entity and the attribute are removed, so the
 				// attribute no longer belongs to this entity.
 				for (int i = 0; i < links.Length; ++i)

@@ -97,7 +97,7 @@ namespace Elremex.Sdml
 		/// <summary>
 		/// Gets or sets the Parent parent element of the DomainEntity used as the Parent.
 		/// </summary>
-		[DomainRole(DomainRoleOrder.Source, PropertyName="SubEntities", PropertyDisplayNameKey="Elremex.Sdml.Generalization/Parent.PropertyDisplayName", Multiplicity=Multiplicity.ZeroMany)]
+		[DomainRole(DomainRoleOrder.Source, PropertyName="SubEntities", PropertyDisplayNameKey="Elremex.Sdml.Generalization/Parent.PropertyDisplayName", Multiplicity = global::Microsoft.VisualStudio.Modeling.Multiplicity.ZeroMany)]
 		[DomainObjectId("656bdbb2-35eb-46ea-8ea1-7edc9e016cef")]
 		[global::Microsoft.VisualStudio.Modeling.Design.DisplayNameResource("Elremex.Sdml.Generalization/Parent.DisplayName", typeof(global::Elremex.Sdml.ElremexDomainModelLanguageDomainModel), "Elremex.Sdml.GeneratedCode.DomainModelResx")]
 		[global::Microsoft.VisualStudio.Modeling.Design.DescriptionResource("Elremex.Sdml.Generalization/Parent.Description", typeof(global::Elremex.Sdml.ElremexDomainModelLanguageDomainModel), "Elremex.Sdml.GeneratedCode.DomainModelResx")]
@@ -141,7 +141,7 @@ namespace Elremex.Sdml
 		/// <summary>
 		/// Gets or sets the SubEntity parent element of the DomainEntity used as the SubEntity.
 		/// </summary>
-		[DomainRole(DomainRoleOrder.Target, PropertyName="Parent", PropertyDisplayNameKey="Elremex.Sdml.Generalization/SubEntity.PropertyDisplayName", Multiplicity=Multiplicity.One)]
+		[DomainRole(DomainRoleOrder.Target, PropertyName="Parent", PropertyDisplayNameKey="Elremex.Sdml.Generalization/SubEntity.PropertyDisplayName", Multiplicity = global::Microsoft.VisualStudio.Modeling.Multiplicity.One)]
 		[DomainObjectId("5f05ef04-bbff-4e84-b7c0-a64c95bfc321")]
 		[global::Microsoft.VisualStudio.Modeling.Design.DisplayNameResource("Elremex.Sdml.Generalization/SubEntity.DisplayName", typeof(global::Elremex.Sdml.ElremexDomainModelLanguageDomainModel), "Elremex.Sdml.GeneratedCode.DomainModelResx")]
 		[global::Microsoft.VisualStudio.Modeling.Design.DescriptionResource("Elremex.Sdml.Generalization/SubEntity.Description", typeof(global::Elremex.Sdml.ElremexDomainModelLanguageDomainModel), "Elremex.Sdml.GeneratedCode.DomainModelResx")]

@@ -88,7 +88,7 @@ namespace Elremex.Sdml
 		/// <summary>
 		/// Gets or sets the value of domain property DomainModel.Comments.
 		/// </summary>
-		[DomainRole(DomainRoleOrder.Source, PropertyName="Comments", PropertyDisplayNameKey="Elremex.Sdml.DomainModelHasComments/DomainModel.PropertyDisplayName", Multiplicity=Multiplicity.ZeroMany)]
+		[DomainRole(DomainRoleOrder.Source, PropertyName="Comments", PropertyDisplayNameKey="Elremex.Sdml.DomainModelHasComments/DomainModel.PropertyDisplayName", Multiplicity = global::Microsoft.VisualStudio.Modeling.Multiplicity.ZeroMany)]
 		[DescriptionResource("Elremex.Sdml.DomainModelHasComments/DomainModel.Description", typeof(global::Elremex.Sdml.ElremexDomainModelLanguageDomainModel), "Elremex.Sdml.GeneratedCode.DomainModelResx")]
 		[DisplayNameResource("Elremex.Sdml.DomainModelHasComments/DomainModel.DisplayName", typeof(global::Elremex.Sdml.ElremexDomainModelLanguageDomainModel), "Elremex.Sdml.GeneratedCode.DomainModelResx")]
 		[DomainObjectId("d3ada439-0bfd-4250-8f27-3c5b60d1e148")]
@@ -144,7 +144,7 @@ namespace Elremex.Sdml
 		/// <summary>
 		/// Gets or sets the value of domain property Comment.DomainModel.
 		/// </summary>
-		[DomainRole(DomainRoleOrder.Target, PropertyName="DomainModel", PropertyDisplayNameKey="Elremex.Sdml.DomainModelHasComments/Comment.PropertyDisplayName", PropagatesDelete=true, Multiplicity=Multiplicity.ZeroOne)]
+		[DomainRole(DomainRoleOrder.Target, PropertyName="DomainModel", PropertyDisplayNameKey="Elremex.Sdml.DomainModelHasComments/Comment.PropertyDisplayName", PropagatesDelete=true, Multiplicity = global::Microsoft.VisualStudio.Modeling.Multiplicity.ZeroOne)]
 		[DescriptionResource("Elremex.Sdml.DomainModelHasComments/Comment.Description", typeof(global::Elremex.Sdml.ElremexDomainModelLanguageDomainModel), "Elremex.Sdml.GeneratedCode.DomainModelResx")]
 		[DisplayNameResource("Elremex.Sdml.DomainModelHasComments/Comment.DisplayName", typeof(global::Elremex.Sdml.ElremexDomainModelLanguageDomainModel), "Elremex.Sdml.GeneratedCode.DomainModelResx")]
 		[DomainObjectId("89ca4337-32a4-40b1-bb1f-25d1f7cee70e")]

@@ -90,7 +90,7 @@ namespace Elremex.Sdml
 		/// </summary>
 		[DisplayNameResource("Elremex.Sdml.DomainModelHasElements/DomainModel.DisplayName", typeof(global::Elremex.Sdml.ElremexDomainModelLanguageDomainModel), "Elremex.Sdml.GeneratedCode.DomainModelResx")]
 		[DescriptionResource("Elremex.Sdml.DomainModelHasElements/DomainModel.Description", typeof(global::Elremex.Sdml.ElremexDomainModelLanguageDomainModel), "Elremex.Sdml.GeneratedCode.DomainModelResx")]
-		[DomainRole(DomainRoleOrder.SourceRole, PropertyName = "Elements", PropertyDisplayNameKey = "Elremex.Sdml.DomainModelHasElements/DomainModel.PropertyDisplayName", Multiplicity = Multiplicity.ZeroMany)]
+		[DomainRole(DomainRoleOrder.SourceRole, PropertyName = "Elements", PropertyDisplayNameKey = "Elremex.Sdml.DomainModelHasElements/DomainModel.PropertyDisplayName", Multiplicity = global::Microsoft.VisualStudio.Modeling.Multiplicity.ZeroMany)]
 		[DomainObjectId("2517e52c-22ed-449b-bbcd-822c590e1c84")]
 		public virtual DomainModel DomainModel
 		{
@@ -142,7 +142,7 @@ namespace Elremex.Sdml
 		/// </summary>
 		[DisplayNameResource("Elremex.Sdml.DomainModelHasElements/Element.DisplayName", typeof(global::Elremex.Sdml.ElremexDomainModelLanguageDomainModel), "Elremex.Sdml.GeneratedCode.DomainModelResx")]
 		[DescriptionResource("Elremex.Sdml.DomainModelHasElements/Element.Description", typeof(global::Elremex.Sdml.ElremexDomainModelLanguageDomainModel), "Elremex.Sdml.GeneratedCode.DomainModelResx")]
-		[DomainRole(DomainRoleOrder.TargetRole, PropertyName = "DomainModel", Multiplicity=Multiplicity.ZeroOne, PropagatesDelete=true)]
+		[DomainRole(DomainRoleOrder.TargetRole, PropertyName = "DomainModel", Multiplicity = global::Microsoft.VisualStudio.Modeling.Multiplicity.ZeroOne, PropagatesDelete=true)]
 		[DomainObjectId("5ae72850-c67d-4d70-b9f8-b59ef0eecb69")]
 		public virtual DomainElement Element
 		{
@@ -337,7 +337,7 @@ namespace Elremex.Sdml
 		/// </summary>
 		[DisplayNameResource("Elremex.Sdml.CommentReferencesSubjects/Comment.DisplayName", typeof(global::Elremex.Sdml.ElremexDomainModelLanguageDomainModel), "Elremex.Sdml.GeneratedCode.DomainModelResx")]
 		[DescriptionResource("Elremex.Sdml.CommentReferencesSubjects/Comment.Description", typeof(global::Elremex.Sdml.ElremexDomainModelLanguageDomainModel), "Elremex.Sdml.GeneratedCode.DomainModelResx")]
-		[DomainRole(DomainRoleOrder.SourceRole, PropertyDisplayNameKey = "Elremex.Sdml.CommentReferencesSubjects/Comment.PropertyDisplayName", PropertyName = "Subjects", Multiplicity = Multiplicity.ZeroMany)]
+		[DomainRole(DomainRoleOrder.SourceRole, PropertyDisplayNameKey = "Elremex.Sdml.CommentReferencesSubjects/Comment.PropertyDisplayName", PropertyName = "Subjects", Multiplicity = global::Microsoft.VisualStudio.Modeling.Multiplicity.ZeroMany)]
 		[DomainObjectId("57d2a93c-7055-4cbf-81a8-effa40148fe7")]
 		public virtual Comment Comment
 		{
@@ -378,7 +378,7 @@ namespace Elremex.Sdml
 		/// </summary>
 		[DisplayNameResource("Elremex.Sdml.CommentReferencesSubjects/Subject.DisplayName", typeof(global::Elremex.Sdml.ElremexDomainModelLanguageDomainModel), "Elremex.Sdml.GeneratedCode.DomainModelResx")]
 		[DescriptionResource("Elremex.Sdml.CommentReferencesSubjects/Subject.Description", typeof(global::Elremex.Sdml.ElremexDomainModelLanguageDomainModel), "Elremex.Sdml.GeneratedCode.DomainModelResx")]
-		[DomainRole(DomainRoleOrder.TargetRole, PropertyName = "Comments", PropertyDisplayNameKey = "Elremex.Sdml.CommentReferencesSubjects/Subject.PropertyDisplayName", Multiplicity = Multiplicity.ZeroMany)]
+		[DomainRole(DomainRoleOrder.TargetRole, PropertyName = "Comments", PropertyDisplayNameKey = "Elremex.Sdml.CommentReferencesSubjects/Subject.PropertyDisplayName", Multiplicity = global::Microsoft.VisualStudio.Modeling.Multiplicity.ZeroMany)]
 		[DomainObjectId("7cc0ce36-8a13-4086-8688-b38904aaf49c")]
 		public virtual DomainElement Subject
 		{
@@ -562,7 +562,7 @@ namespace Elremex.Sdml
 		/// </summary>
 		[DisplayNameResource("Elremex.Sdml.DomainEnumHasValues/DomainEnum.DisplayName", typeof(global::Elremex.Sdml.ElremexDomainModelLanguageDomainModel), "Elremex.Sdml.GeneratedCode.DomainModelResx")]
 		[DescriptionResource("Elremex.Sdml.DomainEnumHasValues/DomainEnum.Description", typeof(global::Elremex.Sdml.ElremexDomainModelLanguageDomainModel), "Elremex.Sdml.GeneratedCode.DomainModelResx")]
-		[DomainRole(DomainRoleOrder.SourceRole, PropertyName = "Values", PropertyDisplayNameKey = "Elremex.Sdml.DomainEnumHasValues/DomainEnum.PropertyDisplayName", Multiplicity = Multiplicity.OneMany)]
+		[DomainRole(DomainRoleOrder.SourceRole, PropertyName = "Values", PropertyDisplayNameKey = "Elremex.Sdml.DomainEnumHasValues/DomainEnum.PropertyDisplayName", Multiplicity = global::Microsoft.VisualStudio.Modeling.Multiplicity.OneMany)]
 		[DomainObjectId("55de075a-07bc-4471-9065-7593b9d794cd")]
 		public virtual DomainEnum DomainEnum
 		{
@@ -610,7 +610,7 @@ namespace Elremex.Sdml
 		/// </summary>
 		[DisplayNameResource("Elremex.Sdml.DomainEnumHasValues/EnumValue.DisplayName", typeof(global::Elremex.Sdml.ElremexDomainModelLanguageDomainModel), "Elremex.Sdml.GeneratedCode.DomainModelResx")]
 		[DescriptionResource("Elremex.Sdml.DomainEnumHasValues/EnumValue.Description", typeof(global::Elremex.Sdml.ElremexDomainModelLanguageDomainModel), "Elremex.Sdml.GeneratedCode.DomainModelResx")]
-		[DomainRole(DomainRoleOrder.TargetRole, PropertyName = "DomainEnum", Multiplicity=Multiplicity.One, PropertyDisplayNameKey = "Elremex.Sdml.DomainEnumHasValues/EnumValue.PropertyDisplayName", PropagatesCopy=true, PropagatesDelete=true)]
+		[DomainRole(DomainRoleOrder.TargetRole, PropertyName = "DomainEnum", Multiplicity = global::Microsoft.VisualStudio.Modeling.Multiplicity.One, PropertyDisplayNameKey = "Elremex.Sdml.DomainEnumHasValues/EnumValue.PropertyDisplayName", PropagatesCopy=true, PropagatesDelete=true)]
 		[DomainObjectId("0928c44c-3627-4bd7-b69b-d79a11624009")]
 		public virtual EnumValue EnumValue
 		{

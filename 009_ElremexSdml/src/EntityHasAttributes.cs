@@ -88,7 +88,7 @@ namespace Elremex.Sdml
 		/// <summary>
 		/// Gets or sets the value of domain property DomainEntity.Attributes.
 		/// </summary>
-		[DomainRole(DomainRoleOrder.Source, PropertyName="Attributes", PropertyDisplayNameKey="Elremex.Sdml.EntityHasAttributes/DomainEntity.PropertyDisplayName", Multiplicity=Multiplicity.ZeroMany)]
+		[DomainRole(DomainRoleOrder.Source, PropertyName="Attributes", PropertyDisplayNameKey="Elremex.Sdml.EntityHasAttributes/DomainEntity.PropertyDisplayName", Multiplicity = global::Microsoft.VisualStudio.Modeling.Multiplicity.ZeroMany)]
 		[DescriptionResource("Elremex.Sdml.EntityHasAttributes/DomainEntity.Description", typeof(global::Elremex.Sdml.ElremexDomainModelLanguageDomainModel), "Elremex.Sdml.GeneratedCode.DomainModelResx")]
 		[DisplayNameResource("Elremex.Sdml.EntityHasAttributes/DomainEntity.DisplayName", typeof(global::Elremex.Sdml.ElremexDomainModelLanguageDomainModel), "Elremex.Sdml.GeneratedCode.DomainModelResx")]
 		[DomainObjectId("593dcbc3-9b44-471f-a2ef-a7bfaaabb455")]
@@ -144,7 +144,7 @@ namespace Elremex.Sdml
 		/// <summary>
 		/// Gets or sets the value of domain property Attribute.DomainEntity.
 		/// </summary>
-		[DomainRole(DomainRoleOrder.Target, PropertyName="DomainEntity", PropertyDisplayNameKey="Elremex.Sdml.EntityHasAttributes/Attribute.PropertyDisplayName", PropagatesDelete=true, Multiplicity=Multiplicity.One)]
+		[DomainRole(DomainRoleOrder.Target, PropertyName="DomainEntity", PropertyDisplayNameKey="Elremex.Sdml.EntityHasAttributes/Attribute.PropertyDisplayName", PropagatesDelete=true, Multiplicity = global::Microsoft.VisualStudio.Modeling.Multiplicity.One)]
 		[DescriptionResource("Elremex.Sdml.EntityHasAttributes/Attribute.Description", typeof(global::Elremex.Sdml.ElremexDomainModelLanguageDomainModel), "Elremex.Sdml.GeneratedCode.DomainModelResx")]
 		[DisplayNameResource("Elremex.Sdml.EntityHasAttributes/Attribute.DisplayName", typeof(global::Elremex.Sdml.ElremexDomainModelLanguageDomainModel), "Elremex.Sdml.GeneratedCode.DomainModelResx")]
 		[DomainObjectId("9c92386f-3454-490e-945e-606dceb2d4cd")]
