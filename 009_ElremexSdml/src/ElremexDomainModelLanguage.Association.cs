@@ -188,7 +188,7 @@ namespace Elremex.Sdml
 		/// <param name="partition">Partition where element is to be created.</param>
 		/// <param name="roleAssignments">List of relationship role assignments for the new link.</param>
 		/// <param name="propertyAssignments">List of domain property id and value pairs to set once the link is created.</param>
-		public Association(Microsoft.VisualStudio.Modeling.Partition partition, Microsoft.VisualStudio.Modeling.RoleAssignment[] roleAssignments, Microsoft.VisualStudio.Modeling.PropertyAssignment[] propertyAssignments) : 
+		public Association(Microsoft.VisualStudio.Modeling.Partition partition, Microsoft.VisualStudio.Modeling.RoleAssignment[] roleAssignments, params Microsoft.VisualStudio.Modeling.PropertyAssignment[] propertyAssignments) : 
 				base(partition, roleAssignments, propertyAssignments)
 		{
 		}

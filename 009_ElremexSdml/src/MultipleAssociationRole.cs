@@ -44,9 +44,17 @@ namespace Elremex.Sdml
 		}
 
 		/// <summary>
+		/// Creates a link with the given roles.
+		/// </summary>
+		public MultipleAssociationRole(Partition partition, params RoleAssignment[] roleAssignments)
+			: base(partition, roleAssignments, null)
+		{
+		}
+
+		/// <summary>
 		/// Creates a link with the given roles and properties.
 		/// </summary>
-		public MultipleAssociationRole(Partition partition, RoleAssignment[] roleAssignments, PropertyAssignment[] propertyAssignments)
+		public MultipleAssociationRole(Partition partition, RoleAssignment[] roleAssignments, params PropertyAssignment[] propertyAssignments)
 			: base(partition, roleAssignments, propertyAssignments)
 		{
 		}

@@ -231,7 +231,11 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
             set { DomainRoleInfo.SetLinkedElement(this, PresentationViewsSubject.PresentationDomainRoleId, value); }
         }
 
-        public ModelElement ModelElement { get { return Subject; } }
+        public ModelElement ModelElement
+        {
+            get { return Subject; }
+            set { Subject = value; }
+        }
     }
 
     [DomainRelationship]
@@ -449,6 +453,17 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
         }
 
         public virtual void Invalidate() { }
+
+        /// <summary>
+        /// A shape left without the element it showed after a load is reported and deleted.
+        /// </summary>
+        public virtual void OnOrphaned(SerializationResult serializationResult)
+        {
+            SerializationUtilities.AddMessage(serializationResult, null, SerializationMessageKind.Warning, "A shape without its element was removed: " + GetType().Name, 0, 0);
+            Delete();
+        }
+
+        internal void ConfigureChild(ShapeElement child) { OnChildConfiguring(child, true); }
 
         public override void OnInitialize()
         {
@@ -728,6 +743,60 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 
         public void DoHitTest(PointD point, DiagramHitTestInfo hitTestInfo) { }
 
+        public void IterateShapes(IShapeIterator iterator)
+        {
+            Iterate(this, iterator);
+        }
+
+        private static void Iterate(ShapeElement parent, IShapeIterator iterator)
+        {
+            foreach (ShapeElement child in parent.NestedChildShapes)
+            {
+                iterator.OnShape(child);
+                Iterate(child, iterator);
+            }
+        }
+
+        /// <summary>
+        /// A shape is orphaned when it shows no element, but for the compartments of a shape.
+        /// </summary>
+        public bool IsOrphaned(ShapeElement shape)
+        {
+            return !(shape is Compartment) && (shape.ModelElement == null || shape.ModelElement.IsDeleted);
+        }
+
+        /// <summary>
+        /// After a load: with its model, the diagram makes the shapes its elements and links lack,
+        /// then configures every shape, connecting connectors and filling compartments.
+        /// </summary>
+        public virtual void PostDeserialization(bool hasModel)
+        {
+            if (!hasModel || ModelElement == null) return;
+
+            List<ModelElement> elements = new List<ModelElement>(ModelElement.GetEmbeddedElements());
+            foreach (ModelElement element in elements) FixUpChildShape(element, true);
+            foreach (ModelElement element in elements)
+            {
+                foreach (ElementLink link in element.GetAllLinks())
+                {
+                    DomainRelationshipInfo relationship = (DomainRelationshipInfo)link.GetDomainClass();
+                    if (!relationship.IsEmbedding && HasShape(link.LinkedElements[0]) && HasShape(link.LinkedElements[1])) FixUpChildShape(link, true);
+                }
+            }
+            foreach (ShapeElement child in new List<ShapeElement>(NestedChildShapes)) ConfigureChild(child);
+        }
+
+        private bool HasShape(ModelElement element)
+        {
+            if (element == null) return false;
+            foreach (PresentationElement presentation in PresentationViewsSubject.GetPresentation(element))
+            {
+                ShapeElement shape = presentation as ShapeElement;
+                if (shape != null && shape.ParentShape == this) return true;
+            }
+            return false;
+        }
+
         /// <summary>
         /// Makes, on every diagram showing the parent element, the shape of the child element.
         /// </summary>
@@ -883,6 +952,11 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
     }
 
     public class CoreDesignSurfaceDeleteClosure : CoreDesignSurfaceCopyClosure { }
+
+    public interface IShapeIterator
+    {
+        void OnShape(ShapeElement shape);
+    }
 
     #endregion
 }

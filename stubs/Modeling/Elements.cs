@@ -27,8 +27,26 @@ namespace Microsoft.VisualStudio.Modeling
             RolePlayer = rolePlayer;
         }
 
+        /// <summary>
+        /// The role's player is the element the moniker names, once it is resolved.
+        /// </summary>
+        public RoleAssignment(Guid domainRoleId, Moniker moniker)
+        {
+            DomainRoleId = domainRoleId;
+            Moniker = moniker;
+        }
+
         public Guid DomainRoleId { get; private set; }
         public ModelElement RolePlayer { get; private set; }
+        internal Moniker Moniker { get; private set; }
+
+        /// <summary>
+        /// A role whose player a moniker gives later, when it is resolved.
+        /// </summary>
+        public static RoleAssignment CreatePlaceholderRoleAssignment(Guid domainRoleId)
+        {
+            return new RoleAssignment(domainRoleId, (ModelElement)null);
+        }
     }
 
     public abstract class ModelElement
@@ -137,7 +155,7 @@ namespace Microsoft.VisualStudio.Modeling
         /// <summary>
         /// The elements this one embeds, through the embedding relationships it is the parent of.
         /// </summary>
-        internal IEnumerable<ModelElement> GetEmbeddedElements()
+        public IEnumerable<ModelElement> GetEmbeddedElements()
         {
             foreach (ElementLink link in GetAllLinks())
             {
@@ -232,15 +250,17 @@ namespace Microsoft.VisualStudio.Modeling
             foreach (RoleAssignment assignment in roleAssignments)
             {
                 DomainRoleInfo role = Store.DomainDataDirectory.GetDomainRole(assignment.DomainRoleId);
-                if (assignment.RolePlayer == null) throw new ArgumentNullException("roleAssignments", "No role player for " + role.Name);
                 _Players[relationship._Roles.IndexOf(role)] = assignment.RolePlayer;
             }
             for (int i = 0; i < 2; i++)
             {
-                if (_Players[i] == null) throw new ArgumentException("No role player for " + relationship._Roles[i].Name, "roleAssignments");
-                _Players[i].AddLink(relationship._Roles[i].Id, this, -1);
+                if (_Players[i] != null) _Players[i].AddLink(relationship._Roles[i].Id, this, -1);
             }
             Created(propertyAssignments);
+            foreach (RoleAssignment assignment in roleAssignments)
+            {
+                if (assignment.Moniker != null) DomainRoleInfo.SetRolePlayerMoniker(this, assignment.DomainRoleId, assignment.Moniker);
+            }
         }
 
         private DomainRoleInfo Role(int i)
@@ -268,13 +288,13 @@ namespace Microsoft.VisualStudio.Modeling
             if (old == newRolePlayer) return;
             Store.CheckTransaction();
 
-            int position = old.RemoveLink(role.Id, this);
-            newRolePlayer.AddLink(role.Id, this, -1);
+            int position = old != null ? old.RemoveLink(role.Id, this) : -1;
+            if (newRolePlayer != null) newRolePlayer.AddLink(role.Id, this, -1);
             _Players[i] = newRolePlayer;
             Store.Record(new RolePlayerChangedEventArgs(this, role, old, newRolePlayer), () =>
             {
-                newRolePlayer.RemoveLink(role.Id, this);
-                old.AddLink(role.Id, this, position);
+                if (newRolePlayer != null) newRolePlayer.RemoveLink(role.Id, this);
+                if (old != null) old.AddLink(role.Id, this, position);
                 _Players[i] = old;
             });
         }
@@ -287,11 +307,11 @@ namespace Microsoft.VisualStudio.Modeling
         {
             for (int i = 0; i < 2; i++)
             {
-                _Positions[i] = _Players[i].RemoveLink(Role(i).Id, this);
+                if (_Players[i] != null) _Positions[i] = _Players[i].RemoveLink(Role(i).Id, this);
             }
             for (int i = 0; i < 2; i++)
             {
-                if (Role(i).PropagatesDelete && Array.IndexOf(rolesToIgnore, Role(i).Id) < 0)
+                if (_Players[i] != null && Role(i).PropagatesDelete && Array.IndexOf(rolesToIgnore, Role(i).Id) < 0)
                 {
                     _Players[i].Delete(rolesToIgnore);
                 }
@@ -302,7 +322,7 @@ namespace Microsoft.VisualStudio.Modeling
         {
             for (int i = 0; i < 2; i++)
             {
-                _Players[i].RemoveLink(Role(i).Id, this);
+                if (_Players[i] != null) _Players[i].RemoveLink(Role(i).Id, this);
             }
         }
 
@@ -310,7 +330,7 @@ namespace Microsoft.VisualStudio.Modeling
         {
             for (int i = 0; i < 2; i++)
             {
-                _Players[i].AddLink(Role(i).Id, this, _Positions[i]);
+                if (_Players[i] != null) _Players[i].AddLink(Role(i).Id, this, _Positions[i]);
             }
         }
 

@@ -243,6 +243,17 @@ namespace Microsoft.VisualStudio.Modeling
         }
 
         /// <summary>
+        /// The role's player is the element the moniker names, once the serializing transaction
+        /// resolves it.
+        /// </summary>
+        public static void SetRolePlayerMoniker(ElementLink link, Guid roleId, Moniker moniker)
+        {
+            moniker.Link = link;
+            moniker.DomainRole = Find(link, roleId);
+            link.Store.TransactionManager.CurrentTransaction.AddMoniker(moniker);
+        }
+
+        /// <summary>
         /// The element's links in which it plays the role, in the order they were made.
         /// </summary>
         public static ReadOnlyCollection<T> GetElementLinks<T>(ModelElement element, Guid roleId) where T : ElementLink

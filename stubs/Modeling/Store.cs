@@ -63,6 +63,32 @@ namespace Microsoft.VisualStudio.Modeling
 
         public bool InUndoRedoOrRollback { get { return _Silence > 0; } }
 
+        private Dictionary<Guid, IMonikerResolver> _MonikerResolvers = new Dictionary<Guid, IMonikerResolver>();
+
+        public void AddMonikerResolver(Guid domainModelId, IMonikerResolver resolver) { _MonikerResolvers[domainModelId] = resolver; }
+
+        public IMonikerResolver FindMonikerResolver(Guid domainModelId)
+        {
+            IMonikerResolver resolver;
+            _MonikerResolvers.TryGetValue(domainModelId, out resolver);
+            return resolver;
+        }
+
+        /// <summary>
+        /// The moniker is resolved by the resolver of the model that holds its class.
+        /// </summary>
+        internal void ResolveMoniker(Moniker moniker)
+        {
+            Type type = DomainDataDirectory.GetDomainClass(moniker.MonikerKey.DomainClassId).ImplementationClass;
+            IMonikerResolver resolver = null;
+            foreach (DomainModel model in _DomainModels)
+            {
+                if (Array.IndexOf(model.GetTypes(), type) >= 0) resolver = FindMonikerResolver(model.DomainModelId);
+            }
+            if (resolver == null) throw new InvalidOperationException("No moniker resolver for " + type);
+            resolver.ResolveMoniker(moniker);
+        }
+
         public T GetDomainModel<T>() where T : DomainModel
         {
             foreach (DomainModel model in _DomainModels)
@@ -189,6 +215,7 @@ namespace Microsoft.VisualStudio.Modeling
         private Store _Store;
         private Transaction _Parent;
         private List<KeyValuePair<ElementEventArgs, Action>> _Changes = new List<KeyValuePair<ElementEventArgs, Action>>();
+        private List<Moniker> _Monikers = new List<Moniker>();
         private int _LocalFired;
 
         internal Transaction(Store store, Transaction parent, string name, bool isSerializing)
@@ -215,13 +242,29 @@ namespace Microsoft.VisualStudio.Modeling
             _Changes.Add(new KeyValuePair<ElementEventArgs, Action>(change, undo));
         }
 
+        internal void AddMoniker(Moniker moniker)
+        {
+            _Monikers.Add(moniker);
+        }
+
         /// <summary>
-        /// Fires the local-commit rules, and at the top level the top-level-commit rules too, over
+        /// Resolves the monikers read in this transaction if it serializes, else hands them on;
+        /// then fires the local-commit rules, and at the top level the top-level-commit rules too, over
         /// every change, including those the rules themselves make; then raises the events.
         /// </summary>
         public void Commit()
         {
             if (!IsActive) throw new InvalidOperationException("The transaction is not active.");
+
+            if (IsSerializing || _Parent == null)
+            {
+                foreach (Moniker moniker in _Monikers) _Store.ResolveMoniker(moniker);
+            }
+            else
+            {
+                _Parent._Monikers.AddRange(_Monikers);
+            }
+            _Monikers.Clear();
 
             for (; _LocalFired < _Changes.Count; _LocalFired++)
             {
