@@ -164,17 +164,22 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
                 }
             }
 
+            // A connector whose link has no moniker is left out: the diagram makes it again from
+            // the model when it is loaded.
             List<ShapeElement> children = new List<ShapeElement>();
             foreach (ShapeElement child in shape.NestedChildShapes)
             {
-                if (serializationContext.Directory.GetSerializer(child.GetDomainClass().Id) != null) children.Add(child);
+                ModelElement childSubject = child.ModelElement;
+                DomainClassXmlSerializer subjectSerializer = childSubject != null ? serializationContext.Directory.GetSerializer(childSubject.GetDomainClass().Id) : null;
+                bool named = subjectSerializer != null && !string.IsNullOrEmpty(subjectSerializer.MonikerTagName);
+                if (serializationContext.Directory.FindSerializer(child.GetDomainClass()) != null && (named || !(child is LinkShape))) children.Add(child);
             }
             if (children.Count > 0)
             {
                 writer.WriteStartElement("nestedChildShapes");
                 foreach (ShapeElement child in children)
                 {
-                    serializationContext.Directory.GetSerializer(child.GetDomainClass().Id).Write(serializationContext, child, writer, null);
+                    serializationContext.Directory.FindSerializer(child.GetDomainClass()).Write(serializationContext, child, writer, null);
                 }
                 writer.WriteEndElement();
             }

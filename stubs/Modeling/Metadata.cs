@@ -336,8 +336,13 @@ namespace Microsoft.VisualStudio.Modeling
             }
             foreach (DomainClassInfo info in _ClassesByType.Values)
             {
-                DomainClassInfo baseInfo;
-                if (info.ImplementationClass.BaseType != null && _ClassesByType.TryGetValue(info.ImplementationClass.BaseType, out baseInfo))
+                // The base is the nearest ancestor type that a model lists.
+                DomainClassInfo baseInfo = null;
+                for (Type t = info.ImplementationClass.BaseType; t != null && baseInfo == null; t = t.BaseType)
+                {
+                    _ClassesByType.TryGetValue(t, out baseInfo);
+                }
+                if (baseInfo != null)
                 {
                     info.BaseDomainClass = baseInfo;
                     baseInfo._LocalDescendants.Add(info);

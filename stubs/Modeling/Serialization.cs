@@ -209,6 +209,21 @@ namespace Microsoft.VisualStudio.Modeling
             }
         }
 
+        /// <summary>
+        /// The serializer of the class, or of its nearest base type that has one, by the
+        /// DomainClassId each type declares.
+        /// </summary>
+        internal DomainClassXmlSerializer FindSerializer(DomainClassInfo domainClass)
+        {
+            for (Type t = domainClass.ImplementationClass; t != null; t = t.BaseType)
+            {
+                System.Reflection.FieldInfo id = t.GetField("DomainClassId", System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.DeclaredOnly);
+                DomainClassXmlSerializer serializer = id != null ? GetSerializer((Guid)id.GetValue(null)) : null;
+                if (serializer != null) return serializer;
+            }
+            return null;
+        }
+
         internal DomainClassXmlSerializer FindSerializerByTag(string xmlTagName)
         {
             foreach (DomainClassXmlSerializer serializer in _Serializers.Values) if (serializer.XmlTagName == xmlTagName) return serializer;

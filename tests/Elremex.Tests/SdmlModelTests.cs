@@ -23,12 +23,21 @@ namespace Elremex.Tests
         public DomainEntity Customer, Order, Person, Employee;
         public DomainEnum Status;
         public Association Places;
+        public DomainModelDiagram Diagram;
 
-        public OrdersModel()
+        /// <summary>
+        /// With a diagram, the diagram rules are on while the model is built.
+        /// </summary>
+        public OrdersModel(bool withDiagram = false)
         {
             Change(() =>
             {
                 Model = new DomainModel(Store) { Name = "Orders" };
+                if (withDiagram) Diagram = new DomainModelDiagram(Store) { ModelElement = Model };
+            });
+            if (withDiagram) ElremexDomainModelLanguageDomainModel.EnableDiagramRules(Store);
+            Change(() =>
+            {
                 Customer = Entity("Customer", "Name : string", "Born : DateTime");
                 Order = Entity("Order", "Number : int", "Total : double", "State : Status");
                 Person = Entity("Person", "Name : string");
@@ -42,6 +51,16 @@ namespace Elremex.Tests
                 Model.Elements.Add(Status);
                 Places = new Association(Customer, Order) { SourceMultiplicity = Multiplicity.One, TargetMultiplicity = Multiplicity.ZeroMany };
             });
+        }
+
+        /// <summary>
+        /// The path of a file of examples/Sdml.
+        /// </summary>
+        public static string SampleFile(string name)
+        {
+            string dir = AppDomain.CurrentDomain.BaseDirectory;
+            while (!System.IO.File.Exists(System.IO.Path.Combine(dir, "Elremex.sln"))) dir = System.IO.Path.GetDirectoryName(dir);
+            return System.IO.Path.Combine(dir, "examples/Sdml", name);
         }
 
         public DomainEntity Entity(string name, params string[] attributes)

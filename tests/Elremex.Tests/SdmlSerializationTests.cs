@@ -75,12 +75,7 @@ namespace Elremex.Tests
 
         private static string Sample
         {
-            get
-            {
-                string dir = AppDomain.CurrentDomain.BaseDirectory;
-                while (!File.Exists(Path.Combine(dir, "Elremex.sln"))) dir = Path.GetDirectoryName(dir);
-                return File.ReadAllText(Path.Combine(dir, "examples/Sdml/Orders.sdml"));
-            }
+            get { return File.ReadAllText(OrdersModel.SampleFile("Orders.sdml")); }
         }
 
         [Fact]
