@@ -497,7 +497,7 @@ namespace Elremex.Sdml
 		{
 			// Base imports are kept and extended, so the namespaces the generated members use are
 			// available to the compiled template.
-			List<string> namespaces = new List<string>(base.GetImportsForProcessingRun());
+			List<string> namespaces = new List<string>(base.GetImportsForProcessingRun() ?? new string[0]);
 			namespaces.Add("Microsoft.VisualStudio.Modeling");
 			namespaces.Add("System.CodeDom.Compiler");
 			namespaces.Add("Elremex.Sdml");
@@ -510,7 +510,7 @@ namespace Elremex.Sdml
 		/// <returns>Array of strings to be referenced while processing this template.</returns>
 		public override string[] GetReferencesForProcessingRun()
 		{
-			List<string> assemblies = new List<string>(base.GetReferencesForProcessingRun());
+			List<string> assemblies = new List<string>(base.GetReferencesForProcessingRun() ?? new string[0]);
 			// This processor's assembly, the diagrams assembly and the modeling store assembly are
 			// referenced so the generated code can name DomainModel, the serialization helper and
 			// the added domain models.
