@@ -27,7 +27,7 @@ namespace Elremex.Sdml.DslPackage
 			// construction.
 			get
 			{
-				global::System.Resources.ResourceManager resourceManager = global::Elremex.Sdml.DslPackage.ElremexDomainModelLanguageDomainModel.SingletonResourceManager;
+				global::System.Resources.ResourceManager resourceManager = global::Elremex.Sdml.ElremexDomainModelLanguageDomainModel.SingletonResourceManager;
 				return resourceManager.GetString("ModelExplorerTitle");
 			}
 		}

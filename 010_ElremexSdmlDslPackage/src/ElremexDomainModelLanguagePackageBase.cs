@@ -57,7 +57,7 @@ namespace Elremex.Sdml.DslPackage
 	{
 		// Toolbox items are appended to a registry, so existing items and tabs must keep their
 		// order; new ones go only at the end.
-		global::Elremex.Sdml.DslPackage.ElremexDomainModelLanguageToolboxHelper dslToolboxHelper = new global::Elremex.Sdml.DslPackage.ElremexDomainModelLanguageToolboxHelper(this);
+		global::Elremex.Sdml.ElremexDomainModelLanguageToolboxHelper dslToolboxHelper = new global::Elremex.Sdml.ElremexDomainModelLanguageToolboxHelper(this);
 		try
 		{
 			return dslToolboxHelper.CreateToolboxItems();
