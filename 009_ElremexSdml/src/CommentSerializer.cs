@@ -107,6 +107,37 @@ namespace Elremex.Sdml
 		#endregion
 
 		#region Serialization behavior
+		public override Moniker TryCreateMonikerInstance(SerializationContext serializationContext, XmlReader reader, ModelElement sourceRolePlayer, Guid relDomainClassId, Partition partition)
+		{
+			if (serializationContext.Result.Failed || reader.EOF || reader.NodeType != XmlNodeType.Element || reader.LocalName != MonikerTagName)
+			{
+				return null;
+			}
+			return CreateMonikerInstance(serializationContext, reader, sourceRolePlayer, relDomainClassId, partition);
+		}
+
+		/// <summary>
+		/// A moniker of a comment names it by its id.
+		/// </summary>
+		protected override Moniker CreateMonikerInstance(SerializationContext serializationContext, XmlReader reader, ModelElement sourceRolePlayer, Guid relDomainClassId, Partition partition)
+		{
+			string id = SerializationUtilities.UnescapeXmlString(reader.GetAttribute(MonikerAttributeName));
+			if (string.IsNullOrEmpty(id))
+			{
+				ElremexDomainModelLanguageSerializationBehaviorSerializationMessages.MissingMoniker(serializationContext, reader, MonikerAttributeName);
+				return null;
+			}
+			Moniker moniker = new Moniker(new MonikerKey(id, relDomainClassId, Comment.DomainClassId, partition.Store), partition.Store);
+			moniker.Location = serializationContext.Location;
+			IXmlLineInfo lineInfo = reader as IXmlLineInfo;
+			if (lineInfo != null)
+			{
+				moniker.Line = lineInfo.LineNumber;
+				moniker.Column = lineInfo.LinePosition;
+			}
+			return moniker;
+		}
+
 		public override void Write(SerializationContext serializationContext, ModelElement element, XmlWriter writer, RootElementSettings rootElementSettings)
 		{
 			writer.WriteStartElement(XmlTagName);

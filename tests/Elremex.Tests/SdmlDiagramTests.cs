@@ -139,6 +139,8 @@ namespace Elremex.Tests
             DomainEntityShape shape = PresentationViewsSubject.GetPresentation(customer).OfType<DomainEntityShape>().Single();
             Assert.Equal(Guid.Parse("1d2410ee-70ff-4faa-816e-b14be492fe82"), shape.Id);
             Assert.Equal(1.7, shape.AbsoluteBounds.X);
+            Assert.Equal(diagram.NestedChildShapes.OfType<NodeShape>().Select(n => n.Id).OrderBy(i => i),
+                reloadedDiagram.NestedChildShapes.OfType<NodeShape>().Select(n => n.Id).OrderBy(i => i));
             Assert.Equal(7, reloadedDiagram.NestedChildShapes.OfType<NodeShape>().Count());
             Assert.Equal(5, reloadedDiagram.NestedChildShapes.OfType<BinaryLinkShape>().Count(l => l.FromShape != null && l.ToShape != null));
             Assert.Equal(new[] { "Name : string", "Born : DateTime" }, ((ElementListCompartment)shape.FindCompartment("AttributesCompartment")).ItemTexts);
