@@ -253,6 +253,16 @@ namespace Elremex.Tests
         }
 
         [Fact]
+        public void SaveAndDeleteWithoutAContextRunInATransactionOfTheirOwn()
+        {
+            Person person = new Person(1, "Ana") { DataMappers = _Mappers };
+            person.Save();
+            Assert.Equal("Ana", Scalar("SELECT Name FROM People WHERE Id = 1"));
+            person.Delete();
+            Assert.Equal(0L, Count());
+        }
+
+        [Fact]
         public void UncommittedContextRollsBack()
         {
             using (IPersistenceContext context = _Provider.CreatePersistenceContext())

@@ -1,5 +1,6 @@
 // Stand-in for Enterprise Library's Data Access Application Block: a Database over any ADO.NET
 // DbProviderFactory and connection string, with only the members this project calls.
+using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
 
@@ -9,6 +10,7 @@ namespace Microsoft.Practices.EnterpriseLibrary.Data
     {
         private string _ConnectionString;
         private DbProviderFactory _Factory;
+        private Dictionary<System.Transactions.Transaction, DbConnection> _TransactionConnections = new Dictionary<System.Transactions.Transaction, DbConnection>();
 
         public Database(string connectionString, DbProviderFactory factory)
         {
@@ -58,10 +60,34 @@ namespace Microsoft.Practices.EnterpriseLibrary.Data
         }
 
         /// <summary>
-        /// Runs the command on a connection of its own, opened and closed for this call.
+        /// Runs the command on a connection of its own, opened and closed for this call. Inside an
+        /// ambient transaction, its commands share one connection, which enlists in it and stays open
+        /// until the transaction ends.
         /// </summary>
         public int ExecuteNonQuery(DbCommand command)
         {
+            System.Transactions.Transaction ambient = System.Transactions.Transaction.Current;
+
+            if (ambient != null)
+            {
+                DbConnection shared;
+
+                if (!_TransactionConnections.TryGetValue(ambient, out shared))
+                {
+                    shared = CreateConnection();
+                    shared.Open();
+                    _TransactionConnections.Add(ambient, shared);
+                    ambient.TransactionCompleted += delegate
+                    {
+                        _TransactionConnections.Remove(ambient);
+                        shared.Dispose();
+                    };
+                }
+
+                command.Connection = shared;
+                return command.ExecuteNonQuery();
+            }
+
             using (DbConnection connection = CreateConnection())
             {
                 connection.Open();

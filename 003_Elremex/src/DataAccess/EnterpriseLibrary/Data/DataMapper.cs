@@ -310,9 +310,9 @@ namespace Elremex.DataAccess.EnterpriseLibrary.Data
 
           Transaction trans = context.Transaction as Transaction;
 
-          // The context's transaction is attached only when it is this library's Transaction type.
-          // A command that already has a transaction keeps its own.
-          if (trans != null)
+          // The context's database transaction is attached only when it is this library's Transaction
+          // type over a connection. A command that already has a transaction keeps its own.
+          if (trans != null && (DbTransaction)trans != null)
           {
             foreach (DbCommand cmd in commands)
             {
@@ -415,7 +415,7 @@ namespace Elremex.DataAccess.EnterpriseLibrary.Data
         {
           Transaction trans = context.Transaction as Transaction;
 
-          if (trans != null)
+          if (trans != null && (DbTransaction)trans != null)
           {
             foreach (DbCommand cmd in cmds)
             {
