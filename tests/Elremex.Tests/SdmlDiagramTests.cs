@@ -11,6 +11,7 @@ using DomainModel = Elremex.Sdml.DomainModel;
 
 namespace Elremex.Tests
 {
+    [Collection("Sdml")]
     public class SdmlDiagramTests : IDisposable
     {
         private readonly OrdersModel _Orders = new OrdersModel(true);

@@ -101,6 +101,9 @@ namespace Elremex.Tests
         }
     }
 
+    // The designer's generated code fills its static maps lazily, as on the one thread the designer runs on,
+    // so the Sdml test classes share one collection and run one at a time.
+    [Collection("Sdml")]
     public class SdmlModelTests
     {
         private readonly OrdersModel _Model = new OrdersModel();

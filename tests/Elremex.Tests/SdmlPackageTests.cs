@@ -10,6 +10,7 @@ using DomainModel = Elremex.Sdml.DomainModel;
 
 namespace Elremex.Tests
 {
+    [Collection("Sdml")]
     public class SdmlPackageTests : IDisposable
     {
         private readonly string _File = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".sdml");

@@ -11,6 +11,7 @@ using Multiplicity = Elremex.Sdml.Multiplicity;
 
 namespace Elremex.Tests
 {
+    [Collection("Sdml")]
     public class SdmlSerializationTests : IDisposable
     {
         private readonly string _File = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".sdml");

@@ -5,6 +5,7 @@ using Xunit;
 
 namespace Elremex.Tests
 {
+    [Collection("Sdml")]
     public class SdmlTransformTests
     {
         [Fact]
