@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Linq;
 
 namespace Elremex.Sdml
 {
@@ -44,12 +45,7 @@ namespace Elremex.Sdml
 
 		private List<T> FindElements<T>() where T : DomainElement
 		{
-			List<T> found = new List<T>();
-			foreach (DomainElement element in Elements)
-			{
-				if (element is T) found.Add((T)element);
-			}
-			return found;
+			return Elements.OfType<T>().ToList();
 		}
 
 		#endregion
