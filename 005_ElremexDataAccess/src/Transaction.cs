@@ -88,7 +88,7 @@ namespace Elremex.DataAccess
 
             /// <summary>
             /// _Disposed makes a second Dispose do nothing. The wrapped object is disposed only if
-            /// it implements IDisposable.
+            /// it implements IDisposable, and never from the finalizer, where it may be finalized.
             /// </summary>
             protected virtual void Dispose(bool disposing)
             {
@@ -96,7 +96,7 @@ namespace Elremex.DataAccess
                 {
                     var o = Transaction as IDisposable;
 
-                    if (o != null)
+                    if (disposing && o != null)
                     {
                         o.Dispose();
                     }
@@ -148,9 +148,12 @@ namespace Elremex.DataAccess
 
             protected override void Dispose(bool disposing)
             {
-                // The database transaction is disposed before its connection, which the base class
-                // disposes afterwards.
-                ActualTransaction.Dispose();
+                // A database transaction that was begun is disposed before its connection, which
+                // the base class disposes afterwards. The finalizer begins and disposes nothing.
+                if (disposing && _ActualTransaction != null)
+                {
+                    _ActualTransaction.Dispose();
+                }
                 base.Dispose(disposing);
             }
 
@@ -501,8 +504,8 @@ namespace Elremex.DataAccess
             if (!_Disposed)
             {
                 // Rollback runs before the adapter is disposed, and the flag is cleared so it
-                // never runs twice.
-                if (_RollbackRequired)
+                // never runs twice. From the finalizer the adapter is left to its own finalizer.
+                if (disposing && _RollbackRequired)
                 {
                     if (_Transaction != null)
                     {
@@ -512,7 +515,7 @@ namespace Elremex.DataAccess
                     _RollbackRequired = false;
                 }
 
-                if (_Transaction != null)
+                if (disposing && _Transaction != null)
                 {
                     _Transaction.Dispose();
                 }

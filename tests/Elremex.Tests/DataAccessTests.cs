@@ -1,7 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.Data.Common;
 using System.IO;
+using System.Runtime.Remoting.Messaging;
+using System.Runtime.Remoting.Proxies;
+using System.Threading;
 using System.Transactions;
 using DataAccessSample;
 using Elremex.DataAccess;
@@ -92,6 +96,38 @@ namespace Elremex.Tests
                 }
                 Assert.Equal(1L, Count());
             }
+        }
+
+        /// <summary>
+        /// A connection or database transaction that counts the transactions begun on it.
+        /// </summary>
+        private class Recorder : RealProxy
+        {
+            public static int Begun;
+            public Recorder(Type type) : base(type) { }
+            public override IMessage Invoke(IMessage message)
+            {
+                IMethodCallMessage call = (IMethodCallMessage)message;
+                object result = null;
+                if (call.MethodName == "BeginTransaction")
+                {
+                    Begun++;
+                    result = new Recorder(typeof(IDbTransaction)).GetTransparentProxy();
+                }
+                return new ReturnMessage(result, null, 0, call.LogicalCallContext, call);
+            }
+        }
+
+        [Fact]
+        public void AnAbandonedTransactionOverConnectionBeginsNothingWhenFinalized()
+        {
+            Recorder.Begun = 0;
+            Thread thread = new Thread(() => new Transaction((IDbConnection)new Recorder(typeof(IDbConnection)).GetTransparentProxy()));
+            thread.Start();
+            thread.Join();
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
+            Assert.Equal(0, Recorder.Begun);
         }
 
         [Fact]

@@ -57,6 +57,15 @@ namespace Elremex.Resources {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to The DomainEntity is no longer stored in the database..
+        /// </summary>
+        internal static string DomainEntityNotFound {
+            get {
+                return ResourceManager.GetString("DomainEntityNotFound", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to An attempt to change data in the DataSet failed!.
         /// </summary>
         internal static string ExceptionMessageUpdateDataSetRowFailure {

@@ -197,7 +197,8 @@ namespace Elremex.DataAccess.EnterpriseLibrary.Data
             Traces.TraceAfterCommand(Configuration.DataSwitch, cmd, "ExecuteReader");
           }
 
-          readers.Read();
+          // A row that is no longer stored leaves nothing to read, and the entity as it was.
+          if (!readers.Read()) throw new InvalidOperationException(SR.DomainEntityNotFound);
 
           if (Configuration.DataSwitch.TraceVerbose)
           {

@@ -97,16 +97,17 @@ namespace Elremex.DataAccess.EnterpriseLibrary.Data
     /// </param>
     private void Dispose(bool disposing)
     {
-      // Calls after the first do nothing.
+      // Calls after the first do nothing. The finalizer leaves the transaction and the
+      // connection to their own finalizers.
       if (_Disposed == false)
       {
-        if (_DisposeTransaction)
+        if (disposing && _DisposeTransaction)
         {
           // The transaction is disposed before the connection it was created on.
           Transaction.Dispose();
         }
 
-        if (_Connection != null)
+        if (disposing && _Connection != null)
         {
           _Connection.Dispose();
         }
