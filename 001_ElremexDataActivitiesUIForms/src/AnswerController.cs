@@ -159,10 +159,15 @@ namespace Elremex.DataActivities.UI.Forms
             if (!_Properties.TryGetValue(c, out properties))
             {
                 properties			= new Properties();
-                _Properties.Add(c, properties);
-                // Attached only when the entry is created. Removing the entry on dispose keeps
-                // disposed controls out of the static store.
-                c.Disposed += (sender, e) => _Properties.Remove(c);
+                // A control that is being disposed gets no entry: its Disposed event, which
+                // removes the entry, has already come, as when ControlQuestion releases it.
+                if (!c.IsDisposed && !c.Disposing)
+                {
+                    _Properties.Add(c, properties);
+                    // Attached only when the entry is created. Removing the entry on dispose keeps
+                    // disposed controls out of the static store.
+                    c.Disposed += (sender, e) => _Properties.Remove(c);
+                }
             }
             return (properties);
         }

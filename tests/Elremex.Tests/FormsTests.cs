@@ -1,5 +1,7 @@
 using System;
+using System.Collections;
 using System.ComponentModel;
+using System.Reflection;
 using System.Windows.Forms;
 using Elremex.DataActivities;
 using Elremex.DataActivities.UI.Forms;
@@ -85,6 +87,16 @@ namespace Elremex.Tests
             Click(_Form.EndButton);
             Assert.Equal(ActivityStateResult.End, _Form.Controller.Result);
             Assert.Equal("Ana", _Form.Controller.States[0].Answer);
+        }
+
+        [Fact]
+        public void ClosingTheFormWhileAQuestionIsPendingLeavesNoButtonsStored()
+        {
+            IDictionary store = (IDictionary)typeof(AnswerController).GetField("_Properties", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            Assert.True(store.Contains(_Form.NameBox));
+            _Form.NameBox.Text = "Ana";
+            _Form.Close();
+            Assert.False(store.Contains(_Form.NameBox));
         }
 
         [Fact]
