@@ -11,7 +11,10 @@ namespace Elremex.DataActivities.UI.Web
     /// </summary>
     public sealed class ActivityControllersSessionStack
     {
-        private static ActivityControllersSessionStack _Instance;
+        /// <summary>
+        /// Made by the type initializer, which runs once even when the first requests come together.
+        /// </summary>
+        private static ActivityControllersSessionStack _Instance = new ActivityControllersSessionStack();
 
         /// <summary>
         /// One key per instance. The GUID makes a clash with other session entries unlikely.

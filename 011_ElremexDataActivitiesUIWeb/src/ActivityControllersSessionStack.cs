@@ -8,7 +8,8 @@ namespace Elremex.DataActivities.UI.Web
 {
 	public sealed class ActivityControllersSessionStack
 	{
-		static ActivityControllersSessionStack _Instance;
+		// Made by the type initializer, which runs once even when the first requests come together.
+		static ActivityControllersSessionStack _Instance = new ActivityControllersSessionStack();
 		private string _SessionKey;
 		private ActivityControllersSessionStack()
 		{

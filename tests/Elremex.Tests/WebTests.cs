@@ -7,6 +7,8 @@ using System.Net.Sockets;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading;
+using System.Web.UI.WebControls;
+using Elremex.DataActivities.UI.Web.WebControls;
 using Xunit;
 
 namespace Elremex.Tests
@@ -138,6 +140,17 @@ namespace Elremex.Tests
             Assert.Equal("Question.aspx", _Session.Post("NameBox", "Ana", "PreviousButton", "Previous"));
             Assert.Equal("Done.aspx", _Session.Post("NameBox", "Eva", "CancelButton", "Cancel"));
             Assert.Equal("Cancelled: visit 2 | Ana | ", _Session.Result);
+        }
+
+        [Fact]
+        public void ControlsWithTheSameIdKeepTheirOwnButtons()
+        {
+            TextBox first = new TextBox { ID = "NameBox" }, second = new TextBox { ID = "NameBox" };
+            Button firstNext = new Button(), secondNext = new Button();
+            new AnswerController().SetNextButton(first, firstNext);
+            new AnswerController().SetNextButton(second, secondNext);
+            Assert.Same(firstNext, new AnswerController().GetNextButton(first));
+            Assert.Same(secondNext, new AnswerController().GetNextButton(second));
         }
 
         [Fact]

@@ -1,5 +1,5 @@
-using System.Collections.Generic;
 using System.ComponentModel;
+using System.Runtime.CompilerServices;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 
@@ -29,13 +29,13 @@ namespace Elremex.DataActivities.UI.Web.WebControls
         }
 
         /// <summary>
-        /// This is static, so settings are shared by every instance and every request.
+        /// This is static, so settings are shared by every instance.
         /// WebControlQuestion relies on this by creating a fresh AnswerController to read them.
-        /// Entries are keyed by control ID only, so controls with the same ID on different pages
-        /// share one entry.
+        /// Entries are keyed by the control itself, so each page and each request keeps its own,
+        /// and an entry goes with its control. The table is safe for concurrent requests.
         /// </summary>
-        private static Dictionary<string, Properties> _Properties =
-            new Dictionary<string, Properties>();
+        private static ConditionalWeakTable<Control, Properties> _Properties =
+            new ConditionalWeakTable<Control, Properties>();
 
     	public AnswerController()
     	{
@@ -104,18 +104,12 @@ namespace Elremex.DataActivities.UI.Web.WebControls
         }
 
         /// <summary>
-        /// A getter call adds an empty entry for an unknown ID. A control with a null ID makes the
-        /// dictionary throw ArgumentNullException.
+        /// A getter call adds an empty entry for an unknown control. A null control makes the
+        /// table throw ArgumentNullException.
         /// </summary>
         private Properties GetProperties(Control c)
         {
-            Properties p = null;
-            if (!_Properties.TryGetValue(c.ID, out p))
-            {
-                p = new Properties();
-                _Properties.Add(c.ID, p);
-            }
-            return p;
+            return _Properties.GetOrCreateValue(c);
         }
     }
 }

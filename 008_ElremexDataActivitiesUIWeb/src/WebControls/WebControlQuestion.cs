@@ -25,7 +25,7 @@ namespace Elremex.DataActivities.UI.Web.WebControls
         public override ActivityStateResult Ask(IActivityController controller)
         {
             // A new instance sees the same settings because AnswerController stores them in a
-            // static dictionary keyed by control ID.
+            // static table keyed by the control.
             AnswerController ac = new AnswerController();
             // Handlers must be attached before postback events are raised in the page lifecycle,
             // or the click never reaches the controller. Buttons without a setting are left alone.
