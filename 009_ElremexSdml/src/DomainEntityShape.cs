@@ -509,10 +509,14 @@ namespace Elremex.Sdml
 			const string AttributeNotNullResourceName = "Elremex.Sdml.Resources.EntityAttributeNotNullOverlay.bmp";
 
 			//Get default image for EntityAttribute
-			Image image = Image.FromStream(global::System.Reflection.Assembly.GetExecutingAssembly().GetManifestResourceStream(AttributeResourceName));
+			global::System.IO.Stream imageStream = global::System.Reflection.Assembly.GetExecutingAssembly().GetManifestResourceStream(AttributeResourceName);
+			Image image = Image.FromStream(imageStream);
 			//Create in memory canvas
 			Bitmap canvas = new Bitmap(image.Width, image.Height);
-			//Create graphics object to draw into memory canvas
+			//Create graphics object to draw into memory canvas; the base image and its stream go
+			//with it, once drawn
+			using (imageStream)
+			using (image)
 			using (Graphics gr = Graphics.FromImage(canvas))
 			{
 				//Draw default image on canvas
@@ -523,8 +527,9 @@ namespace Elremex.Sdml
 				{
 					//Draw Key overlay over default image for unique attribute
 					if (attribute.Unique)
+					using (global::System.IO.Stream overlayStream = global::System.Reflection.Assembly.GetExecutingAssembly().GetManifestResourceStream(AttributeUniqueResourceName))
+					using (Bitmap overlay = (Bitmap)Image.FromStream(overlayStream))
 					{
-						Bitmap overlay = (Bitmap)Image.FromStream(global::System.Reflection.Assembly.GetExecutingAssembly().GetManifestResourceStream(AttributeUniqueResourceName));
 						// MakeTransparent with no argument treats the colour of the bitmap's
 						// bottom-left pixel as transparent, so the overlay's background must be
 						// that one colour for the base icon to show through.
@@ -536,8 +541,9 @@ namespace Elremex.Sdml
 
 					//Draw * overlay over default image for attribute with non-null value
 					if (!attribute.AllowNull)
+					using (global::System.IO.Stream overlayStream = global::System.Reflection.Assembly.GetExecutingAssembly().GetManifestResourceStream(AttributeNotNullResourceName))
+					using (Bitmap overlay = (Bitmap)Image.FromStream(overlayStream))
 					{
-						Bitmap overlay = (Bitmap)Image.FromStream(global::System.Reflection.Assembly.GetExecutingAssembly().GetManifestResourceStream(AttributeNotNullResourceName));
 						overlay.MakeTransparent();
 						gr.DrawImage(overlay, Point.Empty);
 					}

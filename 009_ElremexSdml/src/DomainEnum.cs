@@ -282,12 +282,12 @@ namespace Elremex.Sdml
 
     internal int CompareTo(DomainEnum other)
     {
-      // A null other sorts before every enumeration. Otherwise the order follows String.CompareTo
-      // on Name, which is culture-sensitive.
+      // A null other sorts before every enumeration. Otherwise the order follows String.Compare
+      // on Name, which is culture-sensitive and sorts a name not set yet first.
       if (other == null)
         return 1;
 
-      return this.Name.CompareTo(other.Name);
+      return string.Compare(this.Name, other.Name);
     }
 
     #endregion
@@ -390,11 +390,12 @@ namespace Elremex.Sdml
       get
       {
         // Integral underlying types report -1 because their values have no text length. Any other
-        // type reports the length of its longest underlying value, so values "A" and "BBB" give 3.
+        // type reports the length of its longest underlying value, so values "A" and "BBB" give 3;
+        // a value not set counts as empty, and an enumeration with no values gives 0.
         if (global::System.Array.IndexOf(EnumTypesProviderConverter.IntegralTypes, this.UnderlyingType) >= 0)
           return -1;
 
-        return Values.Max(v => v.UnderlyingValue.Length);
+        return Values.Select(v => (v.UnderlyingValue ?? string.Empty).Length).DefaultIfEmpty(0).Max();
       }
     }
 

@@ -701,7 +701,7 @@ namespace Elremex.Sdml
 					return false; // Inheritance cannot be reflexive
 				}
 				// Prevent children from being added to classes marked "Seal"
-				if ((sourceEntity.InheritanceModifier == InheritanceModifier.Sealed))
+				if ((targetEntity.InheritanceModifier == InheritanceModifier.Sealed))
 				{
 					errorMessage = Elremex.Sdml.Resources.SR.InheritanceSealedCannotHaveChildren;
 					return false; // A sealed entity cannot have children.

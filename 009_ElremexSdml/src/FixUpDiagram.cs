@@ -220,7 +220,8 @@ namespace Elremex.Sdml
 					// element Diagram.FixUpDiagram is given as the subject.
 					sourceElement = sourceElement.ParentShape;
 				}
-				return sourceElement.ModelElement;
+				// Ends whose shapes share no parent, as on two diagrams, get no connector.
+				return sourceElement != null ? sourceElement.ModelElement : null;
 			}
 			return null;
 		}
@@ -498,8 +499,8 @@ namespace Elremex.Sdml
 			// these links are handled too.
 			if (typeof(EntityHasAttributes).IsAssignableFrom(e.DomainRelationship.ImplementationClass)) // The relationship selected is a sub-class of the relationship defined in the DomainModel.
 			{
-				// When the owning end changes, the new owner is read from the link. Only the new
-				// owner's compartments are refreshed.
+				// When the owning end changes, the new owner is read from the link. The old
+				// owner's compartments are refreshed too, so they drop the moved item.
 				if (e.DomainRole.IsSource) // The source role player has changed, and we need to update the given element.
 				{
 					// Get the domain root element associated with a given custom compartment.
@@ -508,6 +509,7 @@ namespace Elremex.Sdml
 					// GetDomainModelElement method.
 					System.Collections.IEnumerable elements = CompartmentItemAddRule.GetDomainEntityForDomainEntityShapeAttributesCompartmentFromLastLink((EntityHasAttributes)e.ElementLink);
 					CompartmentItemAddRule.UpdateCompartments(elements, typeof(DomainEntityShape), @"AttributesCompartment", repaintOnly);
+					CompartmentItemAddRule.UpdateCompartments(new ModelElement[] { e.OldRolePlayer }, typeof(DomainEntityShape), @"AttributesCompartment", repaintOnly);
 				}
 				else // The target role has changed, and we need to update the compartments containing this element.
 				{
@@ -529,6 +531,7 @@ namespace Elremex.Sdml
 					// GetDomainModelElement method.
 					System.Collections.IEnumerable elements = CompartmentItemAddRule.GetDomainEnumForDomainEnumShapeValuesCompartmentFromLastLink((DomainEnumHasValues)e.ElementLink);
 					CompartmentItemAddRule.UpdateCompartments(elements, typeof(DomainEnumShape), @"ValuesCompartment", repaintOnly);
+					CompartmentItemAddRule.UpdateCompartments(new ModelElement[] { e.OldRolePlayer }, typeof(DomainEnumShape), @"ValuesCompartment", repaintOnly);
 				}
 				else // The target role has changed, and we need to update the compartments containing this element.
 				{

@@ -206,9 +206,9 @@ namespace Elremex.Sdml
 			// InitializeResources.
 			ConnectorDecorator connectorDecorator1 = new ConnectorDecorator(new TextField("TargetMultiplicity") {DefaultText = global::Elremex.Sdml.ElremexDomainModelLanguageDomainModel.SingletonResourceManager.GetString("MultipleAssociationRoleConnectorTargetMultiplicityDefaultText"), DefaultFocusable = true, DefaultAutoSize = true, AnchoringBehavior = {MinimumHeightInLines = 1, MinimumWidthInCharacters = 1}, DefaultAccessibleState =  AccessibleStates.Invisible, DefaultFontId = new StyleSetResourceId("", "ShapeTextBold7")}, ConnectorDecoratorPosition.TargetFloating, PointD.Empty);
 			decorators.Add(connectorDecorator1);
-			// The role-name label floats at the source end, not the target end, in the regular 7
-			// point font.
-			ConnectorDecorator connectorDecorator2 = new ConnectorDecorator(new TextField("TargetRoleName") {DefaultText = global::Elremex.Sdml.ElremexDomainModelLanguageDomainModel.SingletonResourceManager.GetString("MultipleAssociationRoleConnectorTargetRoleNameDefaultText"), DefaultFocusable = true, DefaultAutoSize = true, AnchoringBehavior = {MinimumHeightInLines = 1, MinimumWidthInCharacters = 1}, DefaultAccessibleState =  AccessibleStates.Invisible, DefaultFontId = new StyleSetResourceId("", "ShapeTextRegular7")}, ConnectorDecoratorPosition.SourceFloating, PointD.Empty);
+			// The role-name label floats at the target end too, beside the role it names, in the
+			// regular 7 point font.
+			ConnectorDecorator connectorDecorator2 = new ConnectorDecorator(new TextField("TargetRoleName") {DefaultText = global::Elremex.Sdml.ElremexDomainModelLanguageDomainModel.SingletonResourceManager.GetString("MultipleAssociationRoleConnectorTargetRoleNameDefaultText"), DefaultFocusable = true, DefaultAutoSize = true, AnchoringBehavior = {MinimumHeightInLines = 1, MinimumWidthInCharacters = 1}, DefaultAccessibleState =  AccessibleStates.Invisible, DefaultFontId = new StyleSetResourceId("", "ShapeTextRegular7")}, ConnectorDecoratorPosition.TargetFloating, PointD.Empty);
 			decorators.Add(connectorDecorator2);
 		}
 		#endregion

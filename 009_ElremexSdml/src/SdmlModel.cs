@@ -377,10 +377,10 @@ namespace Elremex.Sdml
 				{
 						get
 						{
-								// MaxLength 50 gives "varchar(50)"; 0 or a negative value gives
-								// "varchar(MAX)". The cast to object lets the int and the string
-								// share one conditional expression.
-								return string.Format(CultureInfo.InvariantCulture, "varchar({0})", Attribute.MaxLength > 0 ? (object)Attribute.MaxLength : "MAX");
+								// MaxLength 50 gives "nvarchar(50)"; 0 or a negative value gives
+								// "nvarchar(MAX)". Unicode, as DbType.String is. The cast to object
+								// lets the int and the string share one conditional expression.
+								return string.Format(CultureInfo.InvariantCulture, "nvarchar({0})", Attribute.MaxLength > 0 ? (object)Attribute.MaxLength : "MAX");
 						}
 				}
 
@@ -672,7 +672,7 @@ namespace Elremex.Sdml
 				/// Listed in the order that the sorted list uses, so the list shown without a store
 				/// has the same order as the merged list.
 				/// </summary>
-				static String[] _AllowedTypes = new String[] { "bool", "DateTime", "double", "float", "Guid", "int", "long", "short", "string" };
+				static String[] _AllowedTypes = new String[] { "bool", "byte", "DateTime", "double", "float", "Guid", "int", "long", "short", "string" };
 
 				#region Public Override Methods
 

@@ -609,10 +609,10 @@ namespace Elremex.Sdml
 		public virtual VisitorFilterResult ShouldVisitRelationship(ElementWalker walker, ModelElement sourceElement, DomainRoleInfo sourceRoleInfo, DomainRelationshipInfo domainRelationshipInfo, ElementLink targetRelationship)
 		{
 			// Unlike the delete closure, copy filters links by their source role as well. A
-			// relationship is walked only from the owning enum's side, so a copy started from a
-			// value does not pull in its enum.
+			// relationship is walked only from the owning enum's side, that is when the far end
+			// plays a listed role, so a copy started from a value does not pull in its enum.
 			if (sourceRoleInfo == null) throw new ArgumentNullException("sourceRoleInfo");
-			if (!DomainRoles.Contains(sourceRoleInfo.Id))
+			if (!DomainRoles.Contains(sourceRoleInfo.OppositeDomainRole.Id))
 			{
 				return VisitorFilterResult.DoNotVisit;
 			}

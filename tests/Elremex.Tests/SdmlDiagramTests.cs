@@ -57,6 +57,21 @@ namespace Elremex.Tests
             Assert.Equal(new[] { "Name : string", "Born : DateTime", "Email : string" }, compartment.ItemTexts);
         }
 
+        [Fact]
+        public void ALinkBetweenShapesOnTwoDiagramsGetsNoConnector()
+        {
+            DomainModelDiagram second = null;
+            _Orders.Change(() => second = new DomainModelDiagram(_Orders.Store) { ModelElement = _Orders.Model });
+            DomainEntity product = null;
+            _Orders.Change(() => product = _Orders.Entity("Product"));
+            _Orders.Change(() => PresentationViewsSubject.GetPresentation(product).OfType<DomainEntityShape>().First(s => s.Diagram == _Orders.Diagram).Delete());
+            Assert.Same(second, ShapeOf<DomainEntityShape>(product).Diagram);
+
+            Association sells = null;
+            _Orders.Change(() => sells = new Association(_Orders.Customer, product));
+            Assert.Empty(PresentationViewsSubject.GetPresentation(sells));
+        }
+
         private ConnectionType ConnectionTypeOf(string connectAction)
         {
             ConnectAction action = (ConnectAction)Activator.CreateInstance(typeof(DomainModelDiagram).Assembly.GetType("Elremex.Sdml." + connectAction), _Orders.Diagram);

@@ -165,6 +165,24 @@ namespace Elremex.Tests
         }
 
         [Fact]
+        public void InheritanceFromASealedEntityIsReportedOnLoad()
+        {
+            _Model.Change(() => _Model.Employee.InheritanceModifier = InheritanceModifier.Sealed);
+            Assert.DoesNotContain("SDML01", _Model.Validate(ValidationCategories.Load));
+            _Model.Change(() => _Model.Person.InheritanceModifier = InheritanceModifier.Sealed);
+            Assert.Contains("SDML01", _Model.Validate(ValidationCategories.Load));
+        }
+
+        [Fact]
+        public void CopyingAnEnumTakesItsValuesButAValueLeavesItsEnum()
+        {
+            DomainRoleInfo enumRole = _Model.Store.DomainDataDirectory.GetDomainRole(DomainEnumHasValues.DomainEnumDomainRoleId);
+            IElementVisitorFilter closure = new ElremexDomainModelLanguageCopyClosure();
+            Assert.Equal(VisitorFilterResult.Yes, closure.ShouldVisitRelationship(null, _Model.Status, enumRole, null, null));
+            Assert.Equal(VisitorFilterResult.DoNotVisit, closure.ShouldVisitRelationship(null, _Model.Status.Values[0], enumRole.OppositeDomainRole, null, null));
+        }
+
+        [Fact]
         public void TypesProviderMapsAttributeTypes()
         {
             SdmlType number = TypesProvider.GetType(_Model.Order.Attributes[0]);
@@ -172,10 +190,16 @@ namespace Elremex.Tests
             Assert.Equal(DbType.Int32, number.DbType);
             Assert.Equal(typeof(int), number.CSharpType);
             SdmlType name = TypesProvider.GetType(_Model.Customer.Attributes[0]);
-            Assert.Equal("varchar(MAX)", name.SqlType);
+            Assert.Equal("nvarchar(MAX)", name.SqlType);
             _Model.Change(() => _Model.Customer.Attributes[0].MaxLength = 40);
-            Assert.Equal("varchar(40)", TypesProvider.GetType(_Model.Customer.Attributes[0]).SqlType);
+            Assert.Equal("nvarchar(40)", TypesProvider.GetType(_Model.Customer.Attributes[0]).SqlType);
             Assert.Equal(typeof(int), TypesProvider.GetType(_Model.Order.Attributes[2]).DataType);
+
+            DomainEnum codes = null;
+            _Model.Change(() => { codes = new DomainEnum(_Model.Store) { Name = "Codes", UnderlyingType = "string" }; _Model.Model.Elements.Add(codes); });
+            Assert.Equal("nvarchar(MAX)", TypesProvider.GetType(codes).SqlType);
+            _Model.Change(() => codes.Values.Add(new EnumValue(_Model.Store)));
+            Assert.Equal("nvarchar(MAX)", TypesProvider.GetType(codes).SqlType);
         }
 
         [Fact]

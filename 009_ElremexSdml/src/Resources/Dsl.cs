@@ -269,7 +269,7 @@ namespace Elremex.Sdml
 	public interface IAttribute
 	{
 		/// <summary>
-		/// Only StringType reads this: a value of 0 or less maps to varchar(MAX).
+		/// Only StringType reads this: a value of 0 or less maps to nvarchar(MAX).
 		/// </summary>
 		int MaxLength
 		{
