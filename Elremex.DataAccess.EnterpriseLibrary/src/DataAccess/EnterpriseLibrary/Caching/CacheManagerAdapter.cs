@@ -87,7 +87,7 @@ namespace Elremex.DataAccess.EnterpriseLibrary.Caching
       Cache.Add(key, value);
     }
 
-    #region ICachingManager Members
+    #region ICacheManager Members
 
     /// <summary>
     /// The casts throw InvalidCastException when the key is not an IPrimaryKey or the value is not
@@ -132,7 +132,7 @@ namespace Elremex.DataAccess.EnterpriseLibrary.Caching
       // reported as not found; value is null in both cases.
       if (found is IDomainEntity)
       {
-        value = (IDomainEntity)found;
+        value = found;
       }
       else
       {

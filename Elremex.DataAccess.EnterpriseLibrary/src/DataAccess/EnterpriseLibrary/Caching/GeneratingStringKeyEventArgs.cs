@@ -5,7 +5,7 @@ namespace Elremex.DataAccess.EnterpriseLibrary.Caching
   using System.Globalization;
 
   /// <summary>
-  /// Provides a custom EventArgs for the DataMapper's events.
+  /// Provides a custom EventArgs for the CacheManagerAdapter's GeneratingStringKey event.
   /// </summary>
   public sealed class GeneratingStringKeyEventArgs : EventArgs
   {

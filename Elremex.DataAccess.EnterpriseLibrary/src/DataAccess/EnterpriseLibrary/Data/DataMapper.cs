@@ -36,7 +36,7 @@ namespace Elremex.DataAccess.EnterpriseLibrary.Data
     /// instances of the <see cref="DataMapper<TDomainEntity, TPrimaryKey, TDataTransferObject>"/>. Cannot be null.
     /// </param>
     /// <param name="cacheManager">
-    /// The <see cref="ICachingManager"/> used by the <see cref="DataMapper<TDomainEntity, TPrimaryKey, TDataTransferObject>"/>. When null, caching is disabled.
+    /// The <see cref="ICacheManager"/> used by the <see cref="DataMapper<TDomainEntity, TPrimaryKey, TDataTransferObject>"/>. When null, caching is disabled.
     /// </param>
     protected DataMapper(Database database, DomainEntityCreateHandler<TDomainEntity> instanceCreator, ICacheManager cacheManager)
       : base(instanceCreator, cacheManager)
@@ -153,11 +153,11 @@ namespace Elremex.DataAccess.EnterpriseLibrary.Data
       if (domainModel == null)
       {
         // If no loaded row carries the requested key, null is returned.
-        DomainEntityKeyedCollection<TDomainEntity> tmp = Load(CreateSelectCommands(key), dataMappers);
+        DomainEntityKeyedCollection<TDomainEntity> loaded = Load(CreateSelectCommands(key), dataMappers);
 
-        if (tmp.Contains(key))
+        if (loaded.Contains(key))
         {
-          domainModel = tmp[key];
+          domainModel = loaded[key];
         }
       }
       
@@ -233,16 +233,16 @@ namespace Elremex.DataAccess.EnterpriseLibrary.Data
 
       List<TDomainEntity> list = new List<TDomainEntity>();
 
-      using (DisposableCollection<DbCommand> tmp = new DisposableCollection<DbCommand>(cmds))
+      using (DisposableCollection<DbCommand> commands = new DisposableCollection<DbCommand>(cmds))
       {
-        foreach (DbCommand cmd in tmp)
+        foreach (DbCommand cmd in commands)
         {
           Traces.TraceBeforeCommand(Configuration.DataSwitch, cmd, "ExecuteReader");
         }
 
         using (DataReaderCollection<IDataReader> readers = new DataReaderCollection<IDataReader>())
         {
-          foreach (DbCommand cmd in tmp)
+          foreach (DbCommand cmd in commands)
           {
             readers.Add(Database.ExecuteReader(cmd));
             Traces.TraceAfterCommand(Configuration.DataSwitch, cmd, "ExecuteReader");

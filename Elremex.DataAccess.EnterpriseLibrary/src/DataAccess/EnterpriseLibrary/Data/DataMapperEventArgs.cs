@@ -20,15 +20,15 @@ namespace Elremex.DataAccess.EnterpriseLibrary.Data
     /// <summary>
     /// Initializes a new instance of the <see cref="DataMapperEventArgs"/> class.
     /// </summary>
-    /// <param name="domainModel">
+    /// <param name="domainEntity">
     /// The <typeparamref name="TDomainEntity"/> that triggered this event.
     /// </param>
     /// <param name="commands">
     /// An <see cref="IList{DbCommand}"/> being used against the <typeparamref name="TDomainEntity"/>.
     /// </param>
-    public DataMapperEventArgs(TDomainEntity domainModel, IList<DbCommand> commands)
+    public DataMapperEventArgs(TDomainEntity domainEntity, IList<DbCommand> commands)
     {
-      _DomainEntity = domainModel;
+      _DomainEntity = domainEntity;
       // ReadOnlyCollection wraps the list without copying, so later changes to the list show
       // through. A null list throws ArgumentNullException.
       _Commands = new ReadOnlyCollection<DbCommand>(commands);
