@@ -1,5 +1,3 @@
-using System.Reflection.Emit;
-
 namespace Elremex.DataAccess
 {
     public interface ICacheManager

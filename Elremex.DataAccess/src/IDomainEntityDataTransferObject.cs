@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Diagnostics.CodeAnalysis;
-using System.Reflection.Emit;
 
 namespace Elremex.DataAccess
 {

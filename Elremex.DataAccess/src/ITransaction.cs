@@ -1,6 +1,5 @@
 using System;
 using System.Transactions;
-using Isolevel = System.Transactions.IsolationLevel;
 
 namespace Elremex.DataAccess
 {

@@ -1,5 +1,4 @@
 using System;
-using System.CodeDom;
 using System.Data;
 using System.Data.Common;
 using System.EnterpriseServices;
