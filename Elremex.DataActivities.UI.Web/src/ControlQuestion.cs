@@ -47,7 +47,7 @@ namespace Elremex.DataActivities.UI.Web
                 // earlier request belongs to that request's page. It is then searched for in the
                 // page that handles this request, and stays null if no control has that ID.
                 _Control = FindControlRecursive(
-                    (Control)(object)HttpContext.Current.Handler, _ControlId);
+                    (Control)HttpContext.Current.Handler, _ControlId);
             }
 
             base.OnInitialized(e);
@@ -65,20 +65,20 @@ namespace Elremex.DataActivities.UI.Web
                 return root;
             }
 
-            Control c = root.FindControl(controlId);
-            if (c != null)
+            Control found = root.FindControl(controlId);
+            if (found != null)
             {
-                return c;
+                return found;
             }
 
-            foreach (Control c1 in root.Controls)
+            foreach (Control child in root.Controls)
             {
-                if (c1 is INamingContainer)
+                if (child is INamingContainer)
                 {
-                    c = FindControlRecursive(c1, controlId);
-                    if (c != null)
+                    found = FindControlRecursive(child, controlId);
+                    if (found != null)
                     {
-                        return c;
+                        return found;
                     }
                 }
             }

@@ -32,11 +32,8 @@ namespace Elremex.DataActivities.UI.Web.WebControls
 
             // The current handler must implement ICompositeQuestionProvider, or the cast throws
             // InvalidCastException.
-            CompositeQuestion questions =
-                ((ICompositeQuestionProvider)HttpContext.Current.Handler)
+            return ((ICompositeQuestionProvider)HttpContext.Current.Handler)
                 .GetQuestions();
-
-            return questions;
         }
     }
 }
