@@ -166,7 +166,7 @@ namespace Elremex.Sdml
 				// The link's Source is passed as the source role player, and
 				// Association.DomainClassId as the relationship class, so the moniker key ties the
 				// reference to this relationship type.
-				targetMoniker = targetElementSerializer.TryCreateMonikerInstance(serializationContext, reader, ((Association)(object)element).Source, Association.DomainClassId, element.Partition);
+				targetMoniker = targetElementSerializer.TryCreateMonikerInstance(serializationContext, reader, ((Association)element).Source, Association.DomainClassId, element.Partition);
 
 				if (targetMoniker != null)
 				{
